@@ -1,5 +1,4 @@
 using UnityEngine;
-using AssemblyCSharp.Assets.Scripts;
 using Soomla.Store;
 using Soomla;
 
