@@ -46,13 +46,13 @@ public static class Program
                     Engine.Frame();
                 break;
             case "send":
-                GameObject.Find(name).SendMessage(words[2], words.Length > 3 ? Parse(string.Join(" ", words.Skip(3))) : null);
+                Active(name).SendMessage(words[2], words.Length > 3 ? Parse(string.Join(" ", words.Skip(3))) : null);
                 break;
             case "press":
-                Engine.Press(GameObject.Find(name).transform.position);
+                Engine.Press(Active(name).transform.position);
                 break;
             case "release":
-                Engine.Release(GameObject.Find(name).transform.position);
+                Engine.Release(Active(name).transform.position);
                 break;
             case "key":
                 Engine.Hold(Enum.Parse<KeyCode>(name));
@@ -67,12 +67,17 @@ public static class Program
                 Application.platform = Enum.Parse<RuntimePlatform>(name);
                 break;
             case "show":
-                Show(Engine.Find(name));
+                Show(Engine.Find(name) ?? throw new ArgumentException("no object " + name));
                 break;
             default:
                 Console.WriteLine("unknown command: " + line);
                 break;
         }
+    }
+
+    static GameObject Active(string name)
+    {
+        return GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
     }
 
     static object Parse(string arg)

@@ -20,7 +20,7 @@ public static class Scenes
         GameObject obj = new GameObject(name);
         if (parent != null)
             obj.transform.parent = parent.transform;
-        obj.transform.position = new Vector3(x, y, 0);
+        obj.transform.localPosition = new Vector3(x, y, 0);
         return obj;
     }
 

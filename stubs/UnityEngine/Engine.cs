@@ -68,6 +68,7 @@ namespace UnityEngine
             Application.loadedLevel = level;
             Time.levelFrame = Time.frameCount;
             sceneBuilder(level);
+            Debug.Log("Level " + level + " loaded");
         }
 
         /// <summary>
