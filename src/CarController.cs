@@ -199,21 +199,14 @@ public class CarController : MonoBehaviour
                             isForwardGear = !isForwardGear;
                         }
                     }
-                    if (Input.GetMouseButtonUp(0))
-                    {
-                        // Releasing clears the pedals only if the pointer is still over a pedal;
-                        // releasing elsewhere keeps them applied.
-                        if (Physics.Raycast(ray, out hit))
-                        {
-                            if (hit.collider.gameObject.name == "Gas" || hit.collider.gameObject.name == "Break")
-                            {
-                                power = 0.0f;
-                                brake = 0.0f;
-                                this.apply_brakes = false;
-                                this.apply_gas = false;
-                            }
-                        }
-                    }
+                }
+                // Releasing the button clears the pedals wherever the pointer is.
+                if (Input.GetMouseButtonUp(0))
+                {
+                    power = 0.0f;
+                    brake = 0.0f;
+                    this.apply_brakes = false;
+                    this.apply_gas = false;
                 }
 
                 // touchDown is cleared just above and never set on this path, so in the editor the
@@ -372,8 +365,7 @@ public class CarController : MonoBehaviour
                 GetCollider(1).steerAngle = Input.acceleration.x * 20f;
             }
            
-            // While braking, the rear motor torque is zeroed but the front torque keeps its last
-            // value.
+            // While braking, the motor torque of all four wheels is zeroed.
             if (brake > 0.0f)
             {
                 GetCollider(0).brakeTorque = brake;
@@ -381,6 +373,8 @@ public class CarController : MonoBehaviour
 
                 GetCollider(2).brakeTorque = brake;
                 GetCollider(3).brakeTorque = brake;
+                GetCollider(0).motorTorque = 0;
+                GetCollider(1).motorTorque = 0;
                 GetCollider(2).motorTorque = 0;
                 GetCollider(3).motorTorque = 0;
             }
@@ -449,6 +443,8 @@ public class CarController : MonoBehaviour
 
         GetCollider(2).brakeTorque = rigidbody.mass * (0.9f);
         GetCollider(3).brakeTorque = rigidbody.mass * (0.9f);
+        GetCollider(0).motorTorque = 0;
+        GetCollider(1).motorTorque = 0;
         GetCollider(2).motorTorque = 0;
         GetCollider(3).motorTorque = 0;
 

@@ -138,7 +138,7 @@ public class MainMenuScript : MonoBehaviour
         isMainMenuEnable = true;
         RateUs.SetActive(false);
         Application.OpenURL(GSSdk.Instance.moreFunURL);
-        GSSdk.Instance.LogEvent("ButtonClick", "MainMenuScene", "RateUs", 0);
+        GSSdk.Instance.LogEvent("ButtonClick", "MainMenuScene", "MoreFun", 0);
     }
 
 

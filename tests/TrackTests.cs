@@ -51,7 +51,10 @@ public class TrackTests : GameTest
         WheelCollider[] wheels = Wheels();
         Run("send Car isGameStarted true", "press Gas", "frames 3");
         Assert.Equal(39f, wheels[2].motorTorque, 3);
-        Run("release Gas", "frames 1", "press Break", "frames 1");
+        // Let go off the pedals: the gas is off all the same.
+        Run("release Gear_Base", "frames 1");
+        Assert.Equal(0f, wheels[2].motorTorque);
+        Run("press Break", "frames 1");
         Assert.Equal(90f, wheels[1].brakeTorque, 3);
         Run("release Break", "frames 1", "press Gearlevel", "frames 1");
         Assert.Equal("GearDownAnimation", Find("Gearlevel").animation.playing);
@@ -68,6 +71,9 @@ public class TrackTests : GameTest
         Assert.Equal(39f, wheels[1].motorTorque, 3);
         Assert.Equal(10f, wheels[0].steerAngle, 3);
         Assert.Equal(10f, Find("FrontDisk1").transform.eulerAngles.y, 3);
+        // The finger slides off the gas, then taps the brake: the front wheels stop driving too.
+        Run("release Car", "frames 1", "press Break", "frames 1");
+        Assert.Equal(0f, wheels[0].motorTorque);
 
         Find("Car").GetComponent<CarController>().steer = 15;
         Run("pref steering 0", "frames 1");
